@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -6,17 +11,36 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Drives the engine stand-in as the example does.
+/// Drives the engine stand-in and the example's scenes as the example's start does.
 /// </summary>
 static class Run
 {
     public const float Frame = 1 / 60f;
 
     /// <summary>
+    /// Stands for a new install and launch: empty storage, and the scripts' static state gone.
+    /// </summary>
+    public static string Launch(string server)
+    {
+        Application.persistentDataPath = Directory.CreateTempSubdirectory("vr-data").FullName;
+        Scenes.server = server;
+        Scenes.externals.Clear();
+        Scenes.demo = false;
+        foreach (string field in new[] { "experience", "files", "fileList", "areas" })
+        {
+            typeof(ExperienceLoader).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+        ((Stack<string>)typeof(History).GetField("history", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        VideoSeekStore.Reset();
+        return Application.persistentDataPath;
+    }
+
+    /// <summary>
     /// Loads a scene (dropping the old one's objects) and runs its first frame.
     /// </summary>
     public static void Load(string scene)
     {
+        Scenes.Register();
         SceneManager.LoadSceneAsync(scene);
         Engine.Frame(Frame);
     }
@@ -27,5 +51,24 @@ static class Run
         {
             Engine.Frame(Frame);
         }
+    }
+
+    /// <summary>
+    /// Runs frames in real time until the condition holds, for background downloads.
+    /// </summary>
+    public static void Until(Func<bool> condition, float seconds = 20)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        while (!condition())
+        {
+            Assert.True(DateTime.Now < end, "timed out");
+            Engine.Frame(Frame);
+            Thread.Sleep(5);
+        }
+    }
+
+    public static T Get<T>(string path) where T : Component
+    {
+        return GameObject.Find(path).GetComponent<T>();
     }
 }
