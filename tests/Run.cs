@@ -38,11 +38,48 @@ static class Run
     /// <summary>
     /// Loads a scene (dropping the old one's objects) and runs its first frame.
     /// </summary>
-    public static void Load(string scene)
+    /// <summary>
+    /// setup runs once the scene's objects are built, before their Start.
+    /// </summary>
+    public static void Load(string scene, Action<Scene> setup = null)
     {
         Scenes.Register();
+        SceneManager.sceneLoaded += setup;
         SceneManager.LoadSceneAsync(scene);
         Engine.Frame(Frame);
+        SceneManager.sceneLoaded -= setup;
+    }
+
+    /// <summary>
+    /// A new folder holding the named files, for an external folder or the bundle.
+    /// </summary>
+    public static string Folder(params string[] names)
+    {
+        string dir = Directory.CreateTempSubdirectory("vr-videos").FullName;
+        foreach (string name in names)
+        {
+            File.WriteAllBytes(Path.Combine(dir, name), new byte[1000]);
+        }
+        return dir;
+    }
+
+    /// <summary>
+    /// What Debug.Log printed while the action ran.
+    /// </summary>
+    public static string Log(Action action)
+    {
+        TextWriter old = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(old);
+        }
+        return log.ToString();
     }
 
     public static void Seconds(float seconds)

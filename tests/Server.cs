@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -10,8 +10,12 @@ using System.Threading.Tasks;
 sealed class Server : IDisposable
 {
     private readonly HttpListener listener = new HttpListener();
-    public readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
-    public readonly string URL = "http://127.0.0.1:" + FreePort() + "/";
+    public readonly ConcurrentDictionary<string, byte[]> files = new ConcurrentDictionary<string, byte[]>();
+    public readonly string URL = Nowhere();
+    /// <summary>
+    /// While set, file bodies are held back, so a download stays in progress.
+    /// </summary>
+    public volatile bool hold = false;
 
     public Server(params string[] names)
     {
@@ -27,9 +31,14 @@ sealed class Server : IDisposable
     }
 
     /// <summary>
-    /// A port that nothing listens on, until a Server takes it.
+    /// The URL of a server that isn't there.
     /// </summary>
-    public static int FreePort()
+    public static string Nowhere()
+    {
+        return "http://127.0.0.1:" + FreePort() + "/";
+    }
+
+    private static int FreePort()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
@@ -42,30 +51,38 @@ sealed class Server : IDisposable
     {
         while (this.listener.IsListening)
         {
-            HttpListenerContext context;
             try
             {
-                context = await this.listener.GetContextAsync();
+                HttpListenerContext context = await this.listener.GetContextAsync();
+                Task.Run(() => this.Answer(context));
             }
             catch (Exception)
             {
                 return;
             }
-            byte[] body;
-            if (this.files.TryGetValue(context.Request.Url.AbsolutePath.TrimStart('/'), out body))
-            {
-                context.Response.ContentLength64 = body.Length;
-                if (context.Request.HttpMethod != "HEAD")
-                {
-                    await context.Response.OutputStream.WriteAsync(body);
-                }
-            }
-            else
-            {
-                context.Response.StatusCode = 404;
-            }
-            context.Response.Close();
         }
+    }
+
+    private async Task Answer(HttpListenerContext context)
+    {
+        byte[] body;
+        if (this.files.TryGetValue(context.Request.Url.AbsolutePath.TrimStart('/'), out body))
+        {
+            context.Response.ContentLength64 = body.Length;
+            while (this.hold && context.Request.HttpMethod != "HEAD")
+            {
+                await Task.Delay(10);
+            }
+            if (context.Request.HttpMethod != "HEAD")
+            {
+                await context.Response.OutputStream.WriteAsync(body);
+            }
+        }
+        else
+        {
+            context.Response.StatusCode = 404;
+        }
+        context.Response.Close();
     }
 
     public void Dispose()

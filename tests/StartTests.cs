@@ -12,7 +12,7 @@ public class StartTests
     [Fact]
     public void RefusedStaysFrustratedAndEntitledLoadsHome()
     {
-        Run.Launch("http://127.0.0.1:" + Server.FreePort() + "/");
+        Run.Launch(Server.Nowhere());
         Run.Load("DRM");
         Run.Seconds(0.5f);
         Assert.True(GameObject.Find("/Canvas/TrackingSpace/Frustrated").activeSelf);

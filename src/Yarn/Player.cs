@@ -35,6 +35,7 @@ namespace Yarn {
 
         public void Rewind()
         {
+            this.player.SeekTo(0);
         }
 
         public void Play()
