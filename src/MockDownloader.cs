@@ -91,7 +91,13 @@ public class MockDownloader : IDownloader
 
     public void CancelDownload()
     {
-        throw new UnityException("unimplemented");
+        if (this.start == 0)
+        {
+            return;
+        }
+        this.start = 0;
+        this.downloaded = 0;
+        this.UpdateHandlers();
     }
 
     public bool IsDownloading()

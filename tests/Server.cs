@@ -87,6 +87,7 @@ sealed class Server : IDisposable
 
     public void Dispose()
     {
+        this.hold = false;
         this.listener.Stop();
     }
 }
