@@ -97,5 +97,15 @@ public static class Scenes
             Child("Detail", Child("Distance", replace)).AddComponent<DetailText>().GetComponent<Text>().text = link.destination;
             Child(link.destination + "Rotation", replace).AddComponent<ChangeScene>();
         }
+
+        GameObject fps = new GameObject("FPS");
+        fps.AddComponent<Text>();
+        fps.AddComponent<VRFPSCounter>();
+        if (description.home)
+        {
+            GameObject circles = new GameObject("IslandTriggersCircles");
+            circles.AddComponent<CanvasGroup>();
+            new GameObject("Intro").AddComponent<fadeOnControl>().IslandTriggersCircles = circles;
+        }
     }
 }
