@@ -36,10 +36,8 @@ static class Run
     }
 
     /// <summary>
-    /// Loads a scene (dropping the old one's objects) and runs its first frame.
-    /// </summary>
-    /// <summary>
-    /// setup runs once the scene's objects are built, before their Start.
+    /// Loads a scene (dropping the old one's objects) and runs its first frame; setup runs once the
+    /// scene's objects are built, before their Start.
     /// </summary>
     public static void Load(string scene, Action<Scene> setup = null)
     {
