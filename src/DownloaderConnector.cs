@@ -16,9 +16,9 @@ public class DownloaderConnector : MonoBehaviour {
             Debug.Log("Can't find GameObject at: " + detailTextPath);
             // Every use of detailText below checks it for null, so this object still drives its
             // animator.
-            return;
+        } else {
+            detailText = detailTextTransform.GetComponent<DetailText>();
         }
-        detailText = detailTextTransform.GetComponent<DetailText>();
 
         string suffix = "Replace";
         string name = gameObject.name;

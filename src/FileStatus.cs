@@ -136,6 +136,7 @@ public class FileStatus
         this.sizeInStorage = FileSize(this.pathInStorage);
         if (this.sizeInStorage < 0)
         {
+            this.foundInStorage = false;
             return;
         }
         this.foundInStorage = true;
@@ -591,6 +592,7 @@ public class FileStatus
         }
         Debug.Log("Removing existing download");
         AndroidDownloader.Remove(this.downloadID);
+        this.downloadID = -1;
         this.downloaderChecked = false;
         // The partial file is deleted as well, and the storage check is redone so the old length
         // is not reused.

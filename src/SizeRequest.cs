@@ -50,8 +50,7 @@ public class SizeRequest
     }
     
     /// <summary>
-    /// If creating or starting the request throws, the error is only logged and the handler is
-    /// never called.
+    /// If creating or starting the request throws, the error is logged and the handler gets -1.
     /// </summary>
     public void Start(string url, SizeHandler sizeHandlerArg)
     {
@@ -63,6 +62,9 @@ public class SizeRequest
             req.BeginGetResponse(new AsyncCallback(HandleComplete), req);
         } catch (Exception e) {
             Debug.Log("SizeRequest.Start: Error: " + e);
+            if (sizeHandler != null) {
+                sizeHandler((long) -1);
+            }
         }
     }
 }

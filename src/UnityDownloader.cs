@@ -58,7 +58,7 @@ public class UnityDownloader : IDownloader {
 
     void SetSize(long v)
     {
-        if (size <= 0) {
+        if (v <= 0) {
             return;
         }
         size = v;

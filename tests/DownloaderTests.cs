@@ -34,6 +34,8 @@ public class DownloaderTests
             string file = Path.Combine(Run.Folder(), "Reef.mp4");
             UnityDownloader downloader = new UnityDownloader(server.URL.Replace("http:", "https:") + "Reef.mp4", file, 1, 0);
             Wait(() => downloader.Size() == server.files["Reef.mp4"].Length);
+            UnityDownloader unknown = new UnityDownloader(server.URL + "Reef.mp4", file, 0, 0);
+            Wait(() => unknown.Size() == server.files["Reef.mp4"].Length);
             int ended = 0;
             downloader.UpdateHandlers += () => ended++;
             downloader.StartDownload();

@@ -80,6 +80,8 @@ public class LinkTests
 
             server.files["Beach-2.mp4"] = new byte[3000];
             GameObject.Find(Link).SendMessage("StartDownload");
+            // The removed download no longer counts: no bytes, not -1.
+            Assert.Equal(0f, ExperienceLoader.Status("Home,Beach").progress);
             Run.Until(() => Animator().GetBool("CanPlay"));
         }
     }
@@ -105,6 +107,15 @@ public class LinkTests
             Run.Load("Home");
             Run.Until(() => Animator().GetBool("CanDownload"));
         }
+    }
+
+    [Fact]
+    public void ALinkWithoutItsDetailTextStillDrivesItsAnimator()
+    {
+        Run.Launch(Server.Nowhere());
+        Run.Load("Home", _ => GameObject.Find(Detail).name = "Elsewhere");
+        Engine.Frame(Run.Frame);
+        Assert.True(Animator().GetBool("CanDownload"));
     }
 
     [Fact]
