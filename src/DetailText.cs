@@ -49,7 +49,7 @@ public class DetailText : MonoBehaviour {
  		currentColor.a = 0.0f;
 		text.color = currentColor;
 		currentState = State.Hidden;
-        boxCollider = (BoxCollider)GetComponent<BoxCollider>();
+        boxCollider = GetComponent<BoxCollider>();
 		// Placeholder until DownloaderConnector assigns a status. Initializing makes a hover show
 		// the detail text.
 		status = new AreaStatus();

@@ -147,7 +147,7 @@ public class ExperienceLoader : MonoBehaviour
         }
 
         ret.size = size;
-        float progress = (float)((double)downloaded / (double)size);
+        float progress = (float)((double)downloaded / size);
         ret.progress = progress;
         if (canPlay)
         {

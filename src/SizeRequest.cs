@@ -26,7 +26,7 @@ public class SizeRequest
             using (HttpWebResponse response = (HttpWebResponse) req.EndGetResponse(result)) {
                 if (response.StatusCode != HttpStatusCode.OK) {
                     if (sizeHandler != null) {
-                        sizeHandler((long) -1);
+                        sizeHandler(-1);
                     }
                     return;
                 }
@@ -34,7 +34,7 @@ public class SizeRequest
                 // tell an empty file from a failure.
                 if (response.ContentLength < 1) {
                     if (sizeHandler != null) {
-                        sizeHandler((long) -1);
+                        sizeHandler(-1);
                     }
                     return;
                 }
@@ -44,7 +44,7 @@ public class SizeRequest
             }
         } catch (Exception) {
             if (sizeHandler != null) {
-                sizeHandler((long) -1);
+                sizeHandler(-1);
             }
         }
     }
@@ -63,7 +63,7 @@ public class SizeRequest
         } catch (Exception e) {
             Debug.Log("SizeRequest.Start: Error: " + e);
             if (sizeHandler != null) {
-                sizeHandler((long) -1);
+                sizeHandler(-1);
             }
         }
     }
