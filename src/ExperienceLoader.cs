@@ -405,10 +405,8 @@ public class ExperienceLoader : MonoBehaviour
                 {
                     // The source scene is marked done first, so the area behind a link leaves out
                     // the source scene's own video.
-                    SceneJson srcj = s;
-
                     HashSet<SceneJson> done = new HashSet<SceneJson>();
-                    done.Add(srcj);
+                    done.Add(s);
 
                     HashSet<string> doneVideos = new HashSet<string>();
                     AddToArea(experience, done, doneVideos, l.destination);

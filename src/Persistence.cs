@@ -29,8 +29,7 @@ public class Persistence
 
     public static long GetFileSize(string video)
     {
-        long ret = GetLong(FileSizeKey(video), -1);
-        return ret;
+        return GetLong(FileSizeKey(video), -1);
     }
 
     public static void SetFileSize(string video, long size)
@@ -45,8 +44,7 @@ public class Persistence
 
     public static bool GetAreaDownloading(string area)
     {
-        bool ret = PlayerPrefs.GetInt(AreaKey(area), 0) != 0;
-        return ret;
+        return PlayerPrefs.GetInt(AreaKey(area), 0) != 0;
     }
     
     /// <summary>

@@ -50,8 +50,7 @@ public class StreamingAssets
         try {
             TextAsset asset = Resources.Load("StreamingAssets") as TextAsset;
             Entries list = JsonUtility.FromJson<Entries>(asset.text);
-            var entries = list.entries;
-            foreach (var e in entries) {
+            foreach (var e in list.entries) {
                 // A repeated name keeps the size from its last entry.
                 ents[e.name] = e.size;
             }
