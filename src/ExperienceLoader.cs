@@ -117,7 +117,7 @@ public class ExperienceLoader : MonoBehaviour
         List<FileStatus> l = GetArea(key);
         if (l == null || l.Count == 0)
         {
-            ret.state = AreaStatus.State.Error; ;
+            ret.state = AreaStatus.State.Error;
             ret.explanation = "NO_DATA";
             ret.progress = 0;
             ret.size = 1;
@@ -296,7 +296,6 @@ public class ExperienceLoader : MonoBehaviour
         string sceneName = currentScene.name;
 
         SceneJson sceneDescription = experience.GetScene(sceneName);
-	// This is the expected path when the scene name is "DRM".
 	if (sceneDescription == null) {
 	    /* This is the expected path when the sceneName is "DRM" */
 	    return;
